@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace MTGLifeScoreboard
+{
+    public class ImageFC : Image
+    {
+        public ImageFC()
+        {
+        }
+    }
+}
