@@ -11,6 +11,202 @@ namespace MTGLifeScoreboard
 {
     public partial class ScoreBoard : ContentPage
     {
+        private Game loadedGame;
+        private AppDB appDBConnection;
+        private bool buttonActive;
+        private bool flippingCoin;
+
+        public ScoreBoard(Game game, AppDB appDB)
+        {
+            InitializeComponent();
+            loadedGame = game;
+            appDBConnection = appDB;
+            buttonActive = false;
+            flippingCoin = false;
+
+            //Names and counters of the game
+            p1name.Text = loadedGame.p1name;
+            p2name.Text = loadedGame.p2name;
+            p3name.Text = loadedGame.p3name;
+            p4name.Text = loadedGame.p4name;
+            for (int playerNo = 1; playerNo <= 4; playerNo++)
+            {
+                foreach (string counterName in new string[] { "lifecount", "energycount", "poisoncount", "planewrcount", "planewgcount", "planewbcount" })
+                {
+                    Label counter = (Label)FindByName("p" + playerNo + counterName);
+                    int count = loadedGame.getValByIdName(counter.StyleId);
+                    counter.Text = Convert.ToString(count);
+                    //Coloured as the swipes colour them
+                    if (count < 0 || (count <= 0 && counterName.Contains("life")))
+                    {
+                        counter.TextColor = Color.Red;
+                    }
+                    else
+                    {
+                        counter.TextColor = Color.White;
+                    }
+                }
+            }
+
+            //Places the players of the game
+            movePlayer1();
+            if (loadedGame.noOfPlayers >= 2)
+            {
+                movePlayer2();
+            }
+            if (loadedGame.noOfPlayers >= 3)
+            {
+                movePlayer3();
+            }
+            if (loadedGame.noOfPlayers == 4)
+            {
+                movePlayer4();
+            }
+
+            //Shows again the planeswalker counters the game saved as shown
+            if (loadedGame.p1planewShowRed)
+            {
+                changeIndivPlanewVis(1, "red", true);
+            }
+            if (loadedGame.p1planewShowGreen)
+            {
+                changeIndivPlanewVis(1, "green", true);
+            }
+            if (loadedGame.p1planewShowBlue)
+            {
+                changeIndivPlanewVis(1, "blue", true);
+            }
+            if (loadedGame.p2planewShowRed)
+            {
+                changeIndivPlanewVis(2, "red", true);
+            }
+            if (loadedGame.p2planewShowGreen)
+            {
+                changeIndivPlanewVis(2, "green", true);
+            }
+            if (loadedGame.p2planewShowBlue)
+            {
+                changeIndivPlanewVis(2, "blue", true);
+            }
+            if (loadedGame.p3planewShowRed)
+            {
+                changeIndivPlanewVis(3, "red", true);
+            }
+            if (loadedGame.p3planewShowGreen)
+            {
+                changeIndivPlanewVis(3, "green", true);
+            }
+            if (loadedGame.p3planewShowBlue)
+            {
+                changeIndivPlanewVis(3, "blue", true);
+            }
+            if (loadedGame.p4planewShowRed)
+            {
+                changeIndivPlanewVis(4, "red", true);
+            }
+            if (loadedGame.p4planewShowGreen)
+            {
+                changeIndivPlanewVis(4, "green", true);
+            }
+            if (loadedGame.p4planewShowBlue)
+            {
+                changeIndivPlanewVis(4, "blue", true);
+            }
+        }
+
+        private void movePlayer1()
+        {
+            if (loadedGame.noOfPlayers <= 2)
+            {
+                //With one player the board's middle, else the left half
+                int col = (loadedGame.noOfPlayers == 1) ? 4 : 0;
+                if (loadedGame.planewShow){
+                    setViewLayout(p1name, 16, col, 2, 6, true);
+                    //Energy
+                    if (loadedGame.energyShow){
+                        setViewLayout(p1energylabel, 12, col, 4, 1, true);
+                        setViewLayout(p1energycount, 12, col + 1, 4, 2, true);
+                    }
+                    //Poison
+                    if (loadedGame.poisonShow){
+                        setViewLayout(p1poisonlabel, 12, col + 3, 4, 1, true);
+                        setViewLayout(p1poisoncount, 12, col + 4, 4, 2, true);
+                    }
+                    setViewLayout(p1lifecount, 2, col + 1, 10, 4, true);
+                    setViewLayout(p1minusfive, 4, col, 6, 1, true);
+
+                    setViewLayout(p1plusfive, 4, col + 5, 6, 1, true);
+                    //PLANEWALK
+                    setViewLayout(p1planewrlabel, 2, col + 6, 2, 2, true);
+                    setViewLayout(p1planewrcount, 4, col + 6, 3, 2, false);
+                    setViewLayout(p1planewglabel, 7, col + 6, 2, 2, true);
+                    setViewLayout(p1planewgcount, 9, col + 6, 3, 2, false);
+                    setViewLayout(p1planewblabel, 12, col + 6, 2, 2, true);
+                    setViewLayout(p1planewbcount, 14, col + 6, 3, 2, false);
+                }
+                else {
+                    setViewLayout(p1name, 16, col, 2, 8, true);
+                    //Energy
+                    if (loadedGame.energyShow){
+                        setViewLayout(p1energylabel, 12, col, 4, 2, true);
+                        setViewLayout(p1energycount, 12, col + 2, 4, 2, true);
+                    }
+                    //Poison
+                    if (loadedGame.poisonShow){
+                        setViewLayout(p1poisonlabel, 12, col + 4, 4, 2, true);
+                        setViewLayout(p1poisoncount, 12, col + 6, 4, 2, true);
+                    }
+                    setViewLayout(p1lifecount, 2, col + 2, 10, 4, true);
+                    setViewLayout(p1minusfive, 4, col, 6, 2, true);
+
+                    setViewLayout(p1plusfive, 4, col + 6, 6, 2, true);
+                }
+            }
+            else{
+                if (loadedGame.planewShow){
+                    setViewLayout(p1name, 9, 0, 1, 6, true);
+                    //Energy
+                    if (loadedGame.energyShow){
+                        setViewLayout(p1energylabel, 7, 0, 2, 1, true);
+                        setViewLayout(p1energycount, 7, 1, 2, 2, true);
+                    }
+                    //Poison
+                    if (loadedGame.poisonShow){
+                        setViewLayout(p1poisonlabel, 7, 3, 2, 1, true);
+                        setViewLayout(p1poisoncount, 7, 4, 2, 2, true);
+                    }
+                    setViewLayout(p1lifecount, 2, 1, 5, 4, true);
+                    setViewLayout(p1minusfive, 3, 0, 3, 1, true);
+
+                    setViewLayout(p1plusfive, 3, 5, 3, 1, true);
+                    //PLANEWALK
+                    setViewLayout(p1planewrlabel, 2, 7, 2, 1, true);
+                    setViewLayout(p1planewrcount, 2, 7, 2, 1, false);
+                    setViewLayout(p1planewglabel, 5, 7, 2, 1, true);
+                    setViewLayout(p1planewgcount, 5, 7, 2, 1, false);
+                    setViewLayout(p1planewblabel, 8, 7, 2, 1, true);
+                    setViewLayout(p1planewbcount, 8, 7, 2, 1, false);
+                }
+                else {
+                    setViewLayout(p1name, 9, 0, 1, 8, true);
+                    //Energy
+                    if (loadedGame.energyShow){
+                        setViewLayout(p1energylabel, 7, 0, 2, 2, true);
+                        setViewLayout(p1energycount, 7, 2, 2, 2, true);
+                    }
+                    //Poison
+                    if (loadedGame.poisonShow){
+                        setViewLayout(p1poisonlabel, 7, 4, 2, 2, true);
+                        setViewLayout(p1poisoncount, 7, 6, 2, 2, true);
+                    }
+                    setViewLayout(p1lifecount, 2, 2, 5, 4, true);
+                    setViewLayout(p1minusfive, 3, 0, 3, 2, true);
+
+                    setViewLayout(p1plusfive, 3, 6, 3, 2, true);
+                }
+            }
+        }
+
         private void movePlayer2()
         {
             if (loadedGame.noOfPlayers == 2)
@@ -565,6 +761,7 @@ namespace MTGLifeScoreboard
                 {
                     //It checks to see which label was swiped
                     //Then calls itself again with the relevant counter behind the label, so the original code can be executed
+                    buttonActive = false;
 
                     switch (methodName)
                     {

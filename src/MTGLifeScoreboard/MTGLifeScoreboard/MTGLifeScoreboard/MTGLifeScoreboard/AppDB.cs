@@ -61,7 +61,7 @@ namespace MTGLifeScoreboard
 
 		public void clearGames()
 		{
-			this.db.DropTableAsync<Game>();
+			this.db.DropTableAsync<Game>().Wait();
 		}
 	}
 }

@@ -84,6 +84,8 @@ namespace MTGLifeScoreboard
 
 					// Sets the settings to the new settings
 					updateSettings();
+					// Draws the new settings
+					drawSettings();
 				}
 
 				// Reset the settings page
