@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace Xamarin.Forms
 {
-    public class Alert
+    class Alert
     {
         public string Title, Message, Accept, Cancel;
         internal readonly TaskCompletionSource<bool> Answer = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
@@ -168,8 +168,6 @@ namespace Xamarin.Forms
         }
 
         public Page Page => app.MainPage is NavigationPage navigation ? navigation.CurrentPage : app.MainPage;
-
-        public Alert Alert => ui.Alert;
 
         // Delivers one input line: tap NAME, swipe NAME left|right|up|down, type NAME TEXT, yes or no; returns an error line, or null
         public string Input(string line)
