@@ -218,7 +218,7 @@ namespace Xamarin.Forms
             }
             if (input == null)
             {
-                return "error: " + words[1] + " takes no " + line.Trim().Split(' ')[0] + " like that";
+                return "error: " + words[1] + " takes no " + words[0] + " like that";
             }
             ui.Run(input);
             return null;
