@@ -258,10 +258,11 @@ namespace Xamarin.Forms
 
     public static class ViewExtensions
     {
-        // No animation: the element is at its target at once
+        // No animation: the element is at its target at once, and the turn is printed
         public static Task<bool> RotateYTo(this VisualElement view, double rotation, uint length = 250, Easing easing = null)
         {
             view.RotationY = rotation;
+            Console.WriteLine("turn: " + view.StyleId + " " + rotation);
             return Task.FromResult(true);
         }
     }

@@ -127,8 +127,14 @@ namespace MTGLifeScoreboard.Tests
             Do("tap coinFlipButton");
             Assert.Null(Shown("coinImgTail"));
             Assert.Null(Shown("coinImgHead"));
-            double[] rotations = { phone.Page.FindByName<Image>("coinImgTail").RotationY, phone.Page.FindByName<Image>("coinImgHead").RotationY };
-            Assert.Equal(new[] { 90.0, 360.0 }, rotations.OrderBy(rotation => rotation));
+            string[] turns = output.ToString().Split('\n').Where(line => line.StartsWith("turn: ")).ToArray();
+            Assert.InRange(turns.Length, 4, 8);
+            Assert.Equal(0, turns.Length % 2);
+            for (int i = 0; i < turns.Length; i++)
+            {
+                string face = (i + 1) / 2 % 2 == 0 ? "coinImgTail" : "coinImgHead";
+                Assert.Equal("turn: " + face + (i % 2 == 0 ? " 90" : " 360"), turns[i]);
+            }
         }
 
         [Fact]
