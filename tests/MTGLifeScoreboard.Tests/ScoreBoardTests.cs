@@ -124,16 +124,20 @@ namespace MTGLifeScoreboard.Tests
         public void S5_CoinTurnsThenBothSidesHide()
         {
             StartGame();
-            Do("tap coinFlipButton");
-            Assert.Null(Shown("coinImgTail"));
-            Assert.Null(Shown("coinImgHead"));
-            string[] turns = output.ToString().Split('\n').Where(line => line.StartsWith("turn: ")).ToArray();
-            Assert.InRange(turns.Length, 4, 8);
-            Assert.Equal(0, turns.Length % 2);
-            for (int i = 0; i < turns.Length; i++)
+            // A fair coin turns 2 or 3 times, so it ends on either face; 4 turns would favour the tail
+            for (int flip = 0; flip < 3; flip++)
             {
-                string face = (i + 1) / 2 % 2 == 0 ? "coinImgTail" : "coinImgHead";
-                Assert.Equal("turn: " + face + (i % 2 == 0 ? " 90" : " 360"), turns[i]);
+                output.GetStringBuilder().Clear();
+                Do("tap coinFlipButton");
+                Assert.Null(Shown("coinImgTail"));
+                Assert.Null(Shown("coinImgHead"));
+                string[] turns = output.ToString().Split('\n').Where(line => line.StartsWith("turn: ")).ToArray();
+                Assert.Contains(turns.Length, new[] { 4, 6 });
+                for (int i = 0; i < turns.Length; i++)
+                {
+                    string face = (i + 1) / 2 % 2 == 0 ? "coinImgTail" : "coinImgHead";
+                    Assert.Equal("turn: " + face + (i % 2 == 0 ? " 90" : " 360"), turns[i]);
+                }
             }
         }
 

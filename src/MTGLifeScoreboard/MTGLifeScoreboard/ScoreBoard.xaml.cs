@@ -924,7 +924,7 @@ namespace MTGLifeScoreboard
                 {
                     Random r = new Random();
                     flippingCoin = true;
-                    int count = r.Next(1, 4);
+                    int count = r.Next(1, 3);
                     uint timeout = 500;
                     Image img1 = coinImgTail;
                     Image img2 = coinImgHead;
