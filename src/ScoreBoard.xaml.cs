@@ -618,13 +618,13 @@ namespace MTGLifeScoreboard
                 buttonActive = true;
                 Label existingLabel = getLifeCounter(((Label)sender).StyleId);
 
-                string methodName = existingLabel.StyleId;
-                int newlifeValue = loadedGame.getValByIdName(methodName) - 5;
+                string idName = existingLabel.StyleId;
+                int newlifeValue = loadedGame.getValByIdName(idName) - 5;
                 //Makes sure lifecounter doesn't go too high or low
                 if (newlifeValue > -100 && newlifeValue < 1000)
                 {
-                    loadedGame.setValByIdName(methodName, newlifeValue);
-                    existingLabel.Text = Convert.ToString(loadedGame.getValByIdName(methodName));
+                    loadedGame.setValByIdName(idName, newlifeValue);
+                    existingLabel.Text = Convert.ToString(loadedGame.getValByIdName(idName));
                     if (newlifeValue <= 0)
                     {
                         existingLabel.TextColor = Color.Red;
@@ -646,12 +646,12 @@ namespace MTGLifeScoreboard
                 buttonActive = true;
                 Label existingLabel = getLifeCounter(((Label)sender).StyleId);
 
-                string methodName = existingLabel.StyleId;
-                int newlifeValue = loadedGame.getValByIdName(methodName) + 5;
+                string idName = existingLabel.StyleId;
+                int newlifeValue = loadedGame.getValByIdName(idName) + 5;
                 if (newlifeValue > -100 && newlifeValue < 1000)
                 {
-                    loadedGame.setValByIdName(methodName, newlifeValue);
-                    existingLabel.Text = Convert.ToString(loadedGame.getValByIdName(methodName));
+                    loadedGame.setValByIdName(idName, newlifeValue);
+                    existingLabel.Text = Convert.ToString(loadedGame.getValByIdName(idName));
                     if (newlifeValue <= 0)
                     {
                         existingLabel.TextColor = Color.Red;
@@ -718,9 +718,9 @@ namespace MTGLifeScoreboard
             {
                 buttonActive = true;
                 //Make sure only one button at a time
-                string methodName = ((View)sender).StyleId;
+                string idName = ((View)sender).StyleId;
                 
-                if (methodName.Contains("count"))
+                if (idName.Contains("count"))
                 {
                     try
                     {
@@ -732,18 +732,18 @@ namespace MTGLifeScoreboard
                                 int newNumVal = 0;
                                 if (e.Direction == SwipeDirection.Left)
                                 {
-                                    newNumVal = (loadedGame.getValByIdName(methodName) - 1);
+                                    newNumVal = (loadedGame.getValByIdName(idName) - 1);
                                 }
                                 else if (e.Direction == SwipeDirection.Right)
                                 {
-                                    newNumVal = (loadedGame.getValByIdName(methodName) + 1);
+                                    newNumVal = (loadedGame.getValByIdName(idName) + 1);
                                 }
                                 //Makes sure counter doesn't go too high or low
                                 if (newNumVal > -100 && newNumVal < 1000)
                                 {
-                                    loadedGame.setValByIdName(methodName, newNumVal);
-                                    ((Label)sender).Text = Convert.ToString(loadedGame.getValByIdName(methodName));
-                                    if (newNumVal < 0 || (newNumVal <= 0 && methodName.Contains("life")))
+                                    loadedGame.setValByIdName(idName, newNumVal);
+                                    ((Label)sender).Text = Convert.ToString(loadedGame.getValByIdName(idName));
+                                    if (newNumVal < 0 || (newNumVal <= 0 && idName.Contains("life")))
                                     {
                                         ((Label)sender).TextColor = Color.Red;
                                     }
@@ -763,7 +763,7 @@ namespace MTGLifeScoreboard
                     //Then calls itself again with the relevant counter behind the label, so the original code can be executed
                     buttonActive = false;
 
-                    switch (methodName)
+                    switch (idName)
                     {
                         //Plus/minus 5 buttons
                         case "p1minusfive":
