@@ -30,7 +30,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void H1_ShowsTheGamesMostRecentFirstWithTheirPlayersAndCounters()
+        public void ShowsTheGamesMostRecentFirstWithTheirPlayersAndCounters()
         {
             PlayGames("tap p4Button", "tap energyButton");
             AssertCards("Game 2", "Game 1");
@@ -45,7 +45,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void H1_PlayersBeyondTheGameShowNothing()
+        public void PlayersBeyondTheGameShowNothing()
         {
             PlayGames("tap p1Button");
             AssertCards("Game 1", null);
@@ -55,7 +55,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void H2_SwipesAndJumpsMoveThroughTheGamesWithinTheList()
+        public void SwipesAndJumpsMoveThroughTheGamesWithinTheList()
         {
             PlayGames("tap p1Button", "tap p2Button", "tap p3Button", "tap p4Button", "tap p1Button", "tap p2Button", "tap p3Button");
             Do("swipe card1 left");
@@ -73,7 +73,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void H3_ClearAsksThenEmptiesTheHistory()
+        public void ClearAsksThenEmptiesTheHistory()
         {
             PlayGames("tap p2Button");
             Do("tap clearButton");
@@ -90,7 +90,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void H4_BackReturnsToTheMenu()
+        public void BackReturnsToTheMenu()
         {
             PlayGames("tap p2Button");
             Do("tap SettingsButton");
@@ -99,7 +99,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void H5_NoGamesShowNoCard()
+        public void NoGamesShowNoCard()
         {
             PlayGames();
             Assert.Null(Shown("card1"));

@@ -14,7 +14,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void M1_FirstStartDrawsTheDefaultSettings()
+        public void FirstStartDrawsTheDefaultSettings()
         {
             Start();
             Assert.EndsWith(Active, Shown("p2Button"));
@@ -26,7 +26,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void M2_PlayerButtonIsSavedForTheNextStart()
+        public void PlayerButtonIsSavedForTheNextStart()
         {
             Start();
             Do("tap p3Button");
@@ -37,7 +37,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void M3_CounterButtonsToggleAndAreSaved()
+        public void CounterButtonsToggleAndAreSaved()
         {
             Start();
             Do("tap planewButton");
@@ -50,7 +50,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void M4_StartGameCompletesTheLastOneAndShowsAnAd()
+        public void StartGameCompletesTheLastOneAndShowsAnAd()
         {
             Start();
             Do("tap startGameButton");
@@ -64,7 +64,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void M5_ResumeGameAfterANewStartShowsTheSavedGame()
+        public void ResumeGameAfterANewStartShowsTheSavedGame()
         {
             Start();
             Do("tap startGameButton", "swipe p2lifecount left", "tap settingsButton");
@@ -76,7 +76,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void M6_RatePromptShowsAtEverySeventhShowingAndNotNowDoublesIt()
+        public void RatePromptShowsAtEverySeventhShowingAndNotNowDoublesIt()
         {
             Start();
             List<int> prompts = new List<int>();
@@ -94,7 +94,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void M7_RateOpensGooglePlayAndStopsThePrompt()
+        public void RateOpensGooglePlayAndStopsThePrompt()
         {
             Start();
             Do("tap rateButton");
@@ -107,7 +107,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void M8_SettingsComingBackAreDrawnAndSaved()
+        public void SettingsComingBackAreDrawnAndSaved()
         {
             Start();
             Do("tap p4Button", "tap energyButton", "tap settingsButton", "tap resetButton", "yes");

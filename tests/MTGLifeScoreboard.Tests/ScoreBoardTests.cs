@@ -30,7 +30,7 @@ namespace MTGLifeScoreboard.Tests
         [InlineData(2, "tap planewButton", "p1plusfive \">>\" 4,6 6x2|p2poisoncount \"0\" 12,14 4x2", "p1planewrlabel|p2planewbcount")]
         [InlineData(3, "tap energyButton", "p3name \"Player 3\" 17,4 1x6|midV3LLine 10,3 8x1|midV3RLine 10,11 8x1|p1planewglabel \"PW\" 5,7 2x1", "p1energylabel|p3energycount|midVBLine|p4name")]
         [InlineData(4, "tap poisonButton", "p4lifecount \"20\" 10,9 5x4|midVBLine 10,7 8x1|p2energycount \"0\" 7,9 2x2", "p4poisonlabel|p1poisoncount|midV3LLine")]
-        public void S1_PlayersAndCountersAreLaidOutForTheGame(int players, string menuTap, string shown, string hidden)
+        public void PlayersAndCountersAreLaidOutForTheGame(int players, string menuTap, string shown, string hidden)
         {
             StartGame(players, menuTap);
             foreach (string line in shown.Split('|'))
@@ -44,7 +44,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void S2_PlusAndMinusFiveChangeLifeAndColourIt()
+        public void PlusAndMinusFiveChangeLifeAndColourIt()
         {
             StartGame();
             Do("tap p1minusfive", "tap p1minusfive", "tap p1minusfive", "tap p1minusfive");
@@ -57,7 +57,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void S3_SwipesOnCountsLabelsAndFivesChangeByOne()
+        public void SwipesOnCountsLabelsAndFivesChangeByOne()
         {
             StartGame();
             Do("swipe p1lifecount left", "swipe p1minusfive left", "swipe p1plusfive right", "swipe p2energylabel right", "swipe p2poisoncount left", "swipe p2planewrlabel right");
@@ -97,7 +97,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void S4_PlaneswalkerColoursShowMoveAColumnAndAreRestored()
+        public void PlaneswalkerColoursShowMoveAColumnAndAreRestored()
         {
             StartGame(3);
             Do("tap p1planewrlabel");
@@ -121,7 +121,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void S5_CoinTurnsThenBothSidesHide()
+        public void CoinTurnsThenBothSidesHide()
         {
             StartGame();
             // A fair coin turns 2 or 3 times, so it ends on either face; 4 turns would favour the tail
@@ -142,7 +142,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void S6_BackKeepsTheBoardForResume()
+        public void BackKeepsTheBoardForResume()
         {
             StartGame();
             Page board = phone.Page;
@@ -154,7 +154,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void S7_EndGameAsksThenCompletesTheGame()
+        public void EndGameAsksThenCompletesTheGame()
         {
             StartGame();
             Do("tap endGameButton");

@@ -16,7 +16,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void T1_ShowsTheCurrentDefaultsAndNames()
+        public void ShowsTheCurrentDefaultsAndNames()
         {
             Settings saved = Defaults(life: 30, poison: 2);
             saved.player3Name = "Chandra";
@@ -31,7 +31,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void T2_MinusAndPlusChangeByOneWithinBounds()
+        public void MinusAndPlusChangeByOneWithinBounds()
         {
             OpenSettings(Defaults(life: 998, poison: -98));
             Do("tap defaultLifePlus", "tap defaultLifePlus", "tap defaultPoisonMinus", "tap defaultPoisonMinus", "tap defaultEnergyMinus", "tap defaultPlanewPlus");
@@ -42,7 +42,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void T3_T4_SavedNamesAndCountsStartTheNextGame()
+        public void SavedNamesAndCountsStartTheNextGame()
         {
             OpenSettings();
             Do("type player1Name Jace Beleren", "tap defaultLifeMinus", "tap SaveButton");
@@ -54,7 +54,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void T5_ResetAsksAndRestoresDefaultsButKeepsHasRated()
+        public void ResetAsksAndRestoresDefaultsButKeepsHasRated()
         {
             Settings saved = Defaults(life: 40, hasRated: true);
             saved.player1Name = "Liliana";
@@ -76,7 +76,7 @@ namespace MTGLifeScoreboard.Tests
         }
 
         [Fact]
-        public void T6_BackChangesNothing()
+        public void BackChangesNothing()
         {
             OpenSettings();
             Do("tap defaultLifePlus", "type player2Name Nissa", "tap SettingsButton");
