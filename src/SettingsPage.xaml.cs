@@ -104,8 +104,7 @@ namespace MTGLifeScoreboard
 
                 if (resetSettings)
                 {
-                    Settings resetValues = new Settings(2, true, true, true, "Player 1", "Player 2", "Player 3", "Player 4", 20, 0, 0, 5, 0, currentSettings.hasRated);
-                    newSettings = resetValues;
+                    newSettings = new Settings(2, true, true, true, "Player 1", "Player 2", "Player 3", "Player 4", 20, 0, 0, 5, 0, currentSettings.hasRated);
                     toSave = true;
                     Navigation.PopAsync();
                 }
